@@ -1,0 +1,6 @@
+public static class GameplayScene
+{
+	public static void Build ()
+	{
+	}
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the example as a fresh program (its own prefs file, the scripts' statics as at start)
+/// and carries out console commands, returning what they printed.
+/// </summary>
+public class Game : IDisposable
+{
+	readonly string _prefs = Path.GetTempFileName ();
+	Host _host;
+
+	/// <summary>Starts with the given prefs lines, key=value, saved before.</summary>
+	public Game (params string[] prefs)
+	{
+		File.WriteAllLines (_prefs, prefs);
+		Restart ();
+	}
+
+	/// <summary>Starts the program again on the same prefs file.</summary>
+	public void Restart ()
+	{
+		foreach (FieldInfo f in typeof(Gamemanager).Assembly.GetTypes ().SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+			if (!f.IsLiteral && !f.IsInitOnly)
+				f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
+		_host = new Host (_prefs);
+	}
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Run (params string[] commands)
+	{
+		StringWriter output = new StringWriter ();
+		TextWriter before = Console.Out;
+		Console.SetOut (output);
+		try {
+			foreach (string c in commands)
+				_host.Run (c);
+		} finally {
+			Console.SetOut (before);
+		}
+		return output.ToString ();
+	}
+
+	public void Dispose () { File.Delete (_prefs); }
+}
