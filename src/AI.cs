@@ -499,6 +499,7 @@ public class LocalEnemyAI : MonoBehaviour
 				if (!_localStop)
 				{
 					Invoke("StopInvokeAttack", _loseAttackDeathRate);
+					_localStop = true;
 				}
 			}
 			attackType();
@@ -508,6 +509,7 @@ public class LocalEnemyAI : MonoBehaviour
 		{
 			// Losing sight cancels any pending stop, so the unit stays alerted.
 			CancelInvoke("StopInvokeAttack");
+			_localStop = false;
 		}
 
 	}

@@ -238,7 +238,7 @@ public class CentralMind : MonoBehaviour
 
     public Vector3 getMediumShootPosition
     {
-        get { return _weakShootingSpots[Random.Range(0, _weakShootingSpots.Length )].position; }
+        get { return _mediumShootingSpots[Random.Range(0, _mediumShootingSpots.Length)].position; }
     }
 
     public Vector3 getStrongShootingPosition

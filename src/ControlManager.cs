@@ -33,8 +33,8 @@ public class ControlManager : MonoBehaviour
 
 	void Awake(){
 		
-		// Upgrade level 1 turns on the first gun and its body; level 2 turns on both guns but
-		// leaves the body as the scene has it.
+		// Upgrade level 1 turns on the first gun and its body; level 2 turns on both guns and the
+		// body.
 		if (PlayerPrefs.GetInt ("upgradeH1", 0) == 1) {
 			mGun [0].SetActive (true);
 			gun1body.SetActive (true);
@@ -42,6 +42,7 @@ public class ControlManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("upgradeH1", 0) == 2) {
 			mGun [1].SetActive (true);
 			mGun [0].SetActive (true);
+			gun1body.SetActive (true);
 		}
 	}
 

@@ -61,7 +61,7 @@ public class Gamemanager : MonoBehaviour
 		_objectiveDialog.SetActive (true);
 		_gameObjectives.text = _objectives [PlayerPrefs.GetInt ("Level", 1) - 1];
 		// The helicopter index defaults to 0 and must be within the array.
-		_activateHelicopter [PlayerPrefs.GetInt ("Activate Helicopter", 0)].SetActive (true);
+		_activateHelicopter [PlayerPrefs.GetInt ("Active Helicopter", 0)].SetActive (true);
 		Instantiate (_levels [PlayerPrefs.GetInt ("Level", 1) - 1], Vector3.zero, Quaternion.identity);
 		// The Next button is hidden from level 20 on, so 20 is the last level.
 		_next.SetActive (PlayerPrefs.GetInt ("Level", 1) >= 20 ? false : true);

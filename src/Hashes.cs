@@ -102,8 +102,8 @@ public class Hashes : MonoBehaviour
 			smoothAndClamp (ref _jXT, CrossPlatformInputManager.GetAxis ("Horizontal"), _minJValue, _maxJValue, _jSmoothingIncrease);
 			smoothAndClamp (ref _jYT, CrossPlatformInputManager.GetAxis ("Vertical"), _minJValue, _maxJValue, _jSmoothingIncrease);
 		} else {
-			smoothAndClamp (ref _jXT, _neutralValue, _minJValue, _maxJValue, _jSmoothingIncrease);
-			smoothAndClamp (ref _jYT, _neutralValue, _minJValue, _maxJValue, _jSmoothingIncrease);
+			smoothAndClamp (ref _jXT, _neutralValue, _minJValue, _maxJValue, _jSmoothingDecrease);
+			smoothAndClamp (ref _jYT, _neutralValue, _minJValue, _maxJValue, _jSmoothingDecrease);
 		}
 
 		_thirdChildAnimator.SetFloat (_jXmotion, _jXT);

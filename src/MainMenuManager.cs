@@ -293,9 +293,8 @@ public class MainMenuManager : MonoBehaviour
     {
         displayLevels();
         _levelSelectionBack.SetActive((_locallevelSelectionNumber == 0) ? false : true);
-        // Hides the next button only on page 5, but OnNextLevelSelection itself refuses to go past
-        // page 3.
-        _levelSelectionNext.SetActive((_locallevelSelectionNumber == 5) ? false : true);
+        // Hides the next button on the last page, 3, past which OnNextLevelSelection refuses to go.
+        _levelSelectionNext.SetActive((_locallevelSelectionNumber == 3) ? false : true);
     }
 
     void displayLevels()

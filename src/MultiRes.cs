@@ -13,8 +13,8 @@ public class MultiRes : MonoBehaviour
 
 	void setScale ()
 	{
-		// Integer division truncates the ratio; e.g. 1920/1080 gives 1.
-		_widthToHeightRation = Screen.width / Screen.height;
+		// Computed in floats; e.g. 1920/1080 gives 1.78.
+		_widthToHeightRation = (float)Screen.width / Screen.height;
 		transform.localScale = new Vector3 (_scaleRation.x, _scaleRation.y * _widthToHeightRation, 0f);
 	}
 }

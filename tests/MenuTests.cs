@@ -140,6 +140,7 @@ public class MenuTests
 			Shows (g, "Level Background", "Image Sea");
 			Shows (g, "Level 16", ": active");
 			Shows (g, "Level 15", "inactive");
+			Shows (g, "Next Page", "inactive");
 			g.Run ("click \"Previous Page\"", "click \"Previous Page\"", "click \"Previous Page\"");
 			Shows (g, "Level 1", ": active");
 			g.Run ("click \"Level Back\"");
