@@ -201,7 +201,7 @@ public class Host
 		if (g == null)
 			throw new ArgumentException ("no object " + name);
 		Transform t = g.transform;
-		Console.WriteLine ("{0}: {1}, position {2}, rotation {3}, scale {4}", name, g.activeInHierarchy ? "active" : "inactive", t.position, t.eulerAngles, t.localScale);
+		Console.WriteLine ("{0}: {1}, position {2}, rotation {3}, scale {4}", name, g.activeInHierarchy ? "active" : g.activeSelf ? "inactive under an inactive parent" : "inactive", t.position, t.eulerAngles, t.localScale);
 		foreach (Component c in g.GetComponents<Component> ().Where (c => !(c is Transform)))
 			Console.WriteLine ("  " + c);
 	}

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -45,6 +48,32 @@ public class Game : IDisposable
 		}
 		return output.ToString ();
 	}
+
+	/// <summary>Asserts that `show NAME` prints each of the lines.</summary>
+	public void Shows (string name, params string[] lines)
+	{
+		string shown = Run ("show \"" + name + "\"");
+		foreach (string line in lines)
+			Assert.Contains (line, shown);
+	}
+
+	/// <summary>The position, rotation or scale that `show NAME` prints.</summary>
+	public Vector3 Get (string name, string what)
+	{
+		Match m = Regex.Match (Run ("show \"" + name + "\""), what + " \\(([-\\d.]+), ([-\\d.]+), ([-\\d.]+)\\)");
+		Assert.True (m.Success, name + " has no " + what);
+		return new Vector3 (Number (m.Groups [1].Value), Number (m.Groups [2].Value), Number (m.Groups [3].Value));
+	}
+
+	/// <summary>The first number after the word in `show NAME`.</summary>
+	public float Value (string name, string word)
+	{
+		Match m = Regex.Match (Run ("show \"" + name + "\""), Regex.Escape (word) + "[ =]?([-\\d.]+)");
+		Assert.True (m.Success, name + " shows no " + word);
+		return Number (m.Groups [1].Value);
+	}
+
+	static float Number (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
 
 	public void Dispose () { File.Delete (_prefs); }
 }
