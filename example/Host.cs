@@ -54,7 +54,7 @@ public class Host
 			Command (words [0], words.Skip (1).ToArray ());
 			Settle ();
 		} catch (Exception e) {
-			Console.WriteLine ("error: " + (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException ? e.Message : e.ToString ()));
+			Console.WriteLine ("error: " + (e is ArgumentException || e is FormatException ? e.Message : e.GetType ().Name + ": " + e.Message));
 		}
 	}
 
@@ -85,7 +85,7 @@ public class Host
 			Need (a, 1);
 			int index;
 			index = int.TryParse (a [0], out index) ? index : Engine.SceneIndex (a [0]);
-			if (index < 0 || Engine.SceneIndex ("Boot") < 0 || index > 3)
+			if (index < 0 || index > 3)
 				throw new ArgumentException ("no scene " + a [0]);
 			Engine.LoadScene (index);
 			break;
@@ -121,7 +121,10 @@ public class Host
 			break;
 		case "key":
 			Need (a, 1);
-			Input.PressKey ((KeyCode)Enum.Parse (typeof(KeyCode), a [0], true));
+			KeyCode key;
+			if (!Enum.TryParse (a [0], true, out key))
+				throw new ArgumentException ("no key " + a [0]);
+			Input.PressKey (key);
 			break;
 		case "drag":
 			Need (a, 3);
@@ -165,7 +168,7 @@ public class Host
 	static void Need (string[] a, int count)
 	{
 		if (a.Length < count)
-			throw new ArgumentException ("this command takes " + count + " words after it");
+			throw new ArgumentException ("this command needs " + count + (count == 1 ? " word" : " words") + " after it");
 	}
 
 	static float Number (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }

@@ -475,7 +475,7 @@ namespace UnityEngine
 			try {
 				m.Invoke (c, m.GetParameters ().Length == 0 ? null : args);
 			} catch (TargetInvocationException e) {
-				Console.Error.WriteLine ("exception in {0}.{1}: {2}", type.Name, method, e.InnerException);
+				Console.Error.WriteLine ("exception in {0}.{1}: {2}: {3}", type.Name, method, e.InnerException.GetType ().Name, e.InnerException.Message);
 			}
 			return true;
 		}

@@ -97,7 +97,7 @@ namespace SWS
 
 namespace DG.Tweening
 {
-	public static class DOTween
+	internal static class DOTween
 	{
 	}
 }

@@ -221,4 +221,25 @@ public class MenuTests
 			Assert.InRange (g.Get ("Camera Rotation Point", "rotation").y, 300, 320);
 		}
 	}
+
+	[Fact]
+	public void TheStartAnswersAMistakeInOneLineAndGoesOnUntilQuit ()
+	{
+		string prefs = System.IO.Path.GetTempFileName ();
+		System.IO.StringWriter output = new System.IO.StringWriter ();
+		System.IO.TextWriter before = System.Console.Out;
+		System.Console.SetIn (new System.IO.StringReader ("fly away\nclick Nothing\nclick Continue\nclick Rate\nquit\nclick Rate\n"));
+		System.Console.SetOut (output);
+		try {
+			Program.Main (new[] { "--prefs", prefs });
+		} finally {
+			System.Console.SetOut (before);
+			System.IO.File.Delete (prefs);
+		}
+		string[] lines = output.ToString ().Split ('\n', System.StringSplitOptions.RemoveEmptyEntries);
+		Assert.Equal (4, lines.Length);
+		Assert.StartsWith ("error: unknown command fly", lines [0]);
+		Assert.Equal ("error: no active, interactable button Nothing", lines [1]);
+		Assert.StartsWith ("open url: market://details?id=", lines [3]);
+	}
 }
