@@ -20,6 +20,7 @@ public class Host
 		PlayerPrefs.path = prefsPath;
 		Screen.width = 1280;
 		Screen.height = 720;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Time.timeScale = 1;
 		Input.acceleration = new Vector3 (0, 0, -1);
 		foreach (string axis in new[] { "Horizontal", "Vertical", "Tilt Horizontal" })
@@ -148,7 +149,8 @@ public class Host
 			break;
 		case "show":
 			if (a.Length == 0) {
-				Console.WriteLine ("scene " + Engine.sceneName);
+				Console.WriteLine ("scene {0}: time scale {1}, volume {2}, screen {3}", Engine.sceneName, Time.timeScale, AudioListener.volume,
+					Screen.sleepTimeout == SleepTimeout.NeverSleep ? "never sleeps" : "sleeps");
 				foreach (GameObject g in Engine.objects.Where (g => g.transform.parent == null && g.activeSelf))
 					Tree (g.transform, 1);
 			} else

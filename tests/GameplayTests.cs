@@ -40,6 +40,7 @@ public class GameplayTests
 			Assert.Equal (new Vector3 (0, 1, 70), g.Get ("Gun Unit", "position"));
 			g.Run ("frames 10");
 			Assert.Equal (0, g.Get ("Main Rotor 1", "rotation").z);
+			Assert.Contains ("time scale 0,", g.Run ("show"));
 			g.Run ("click Start", "frames 5");
 			g.Shows ("Objective", "Objective: inactive");
 			Assert.Equal (120, g.Get ("Main Rotor 1", "rotation").z, 1);

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 public class MenuTests
@@ -7,10 +6,8 @@ public class MenuTests
 	[Fact]
 	public void BootKeepsTheScreenAwakeAndOpensTheSplashThenTheMenu ()
 	{
-		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		using (Game g = new Game ()) {
-			Assert.Equal (SleepTimeout.NeverSleep, Screen.sleepTimeout);
-			Assert.Contains ("scene Splash", g.Run ("show"));
+			Assert.Contains ("scene Splash: time scale 1, volume 1, screen never sleeps", g.Run ("show"));
 			Assert.Contains ("scene Main Menu", g.Run ("click Continue", "show"));
 		}
 	}
@@ -20,7 +17,7 @@ public class MenuTests
 	{
 		using (Game g = new Game ("Cash=3000", "Sound=0", "Unlocked Levels=3", "upgradeH1=2")) {
 			Assert.Contains ("ad: banner at bottom", g.Run ("click Continue"));
-			Assert.Equal (0, AudioListener.volume);
+			Assert.Contains ("volume 0,", g.Run ("show"));
 			g.Shows ("Sound", "Image Sound Off");
 			g.Shows ("Cash", "Text \"$3000\"");
 			g.Shows ("Level 3", "  Button\n");
@@ -42,11 +39,11 @@ public class MenuTests
 	{
 		using (Game g = new Game ()) {
 			g.Run ("click Continue", "click Sound");
-			Assert.Equal (0, AudioListener.volume);
+			Assert.Contains ("volume 0,", g.Run ("show"));
 			g.Shows ("Sound", "Image Sound Off");
 			Assert.Contains ("Sound=0", g.Run ("prefs"));
 			g.Run ("click Sound");
-			Assert.Equal (1, AudioListener.volume);
+			Assert.Contains ("volume 1,", g.Run ("show"));
 			g.Shows ("Sound", "Image Sound On");
 		}
 	}
