@@ -76,10 +76,6 @@ namespace UnityEngine
 				AddComponent (t);
 		}
 
-		public GameObject () : this ("New Game Object")
-		{
-		}
-
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }

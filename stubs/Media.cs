@@ -26,8 +26,6 @@ namespace UnityEngine
 				p._playing = true;
 		}
 
-		public void Play () { Play (true); }
-
 		public void Stop (bool withChildren)
 		{
 			foreach (ParticleSystem p in Systems (withChildren))
@@ -64,9 +62,6 @@ namespace UnityEngine
 		AudioClip _lastShot;
 		int _shots;
 
-		public bool isPlaying { get { return _playing; } }
-		public AudioClip lastOneShot { get { return _lastShot; } }
-		public int oneShots { get { return _shots; } }
 		public void Play () { _playing = true; }
 		public void Stop () { _playing = false; }
 
@@ -98,12 +93,6 @@ namespace UnityEngine
 		}
 
 		public void SetFloat (int id, float value) { _floats [id] = value; }
-
-		public float GetFloat (string name)
-		{
-			float v;
-			return _floats.TryGetValue (StringToHash (name), out v) ? v : 0;
-		}
 
 		public override string ToString ()
 		{

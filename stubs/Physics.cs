@@ -56,7 +56,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 	}
 
@@ -135,35 +134,35 @@ namespace UnityEngine
 						now.Add (pair);
 						if (_touching.Contains (pair))
 							continue;
-						if (!p (all [i]) || !p (all [j]))
+						if (!Active (all [i]) || !Active (all [j]))
 							continue;
 						if (all [i].isTrigger || all [j].isTrigger) {
 							Engine.Send (all [i].gameObject, "OnTriggerEnter", all [j]);
 							Engine.Send (all [j].gameObject, "OnTriggerEnter", all [i]);
 						} else {
 							ContactPoint[] contact = { new ContactPoint { point = (Vector3.Max (amin, bmin) + Vector3.Min (amax, bmax)) / 2 } };
-							Engine.Send (all [i].gameObject, "OnCollisionEnter", new Collision { gameObject = all [j].gameObject, collider = all [j], contacts = contact });
-							if (p (all [j]))
-								Engine.Send (all [j].gameObject, "OnCollisionEnter", new Collision { gameObject = all [i].gameObject, collider = all [i], contacts = contact });
+							Engine.Send (all [i].gameObject, "OnCollisionEnter", new Collision { gameObject = all [j].gameObject, contacts = contact });
+							if (Active (all [j]))
+								Engine.Send (all [j].gameObject, "OnCollisionEnter", new Collision { gameObject = all [i].gameObject, contacts = contact });
 						}
 					}
 				}
 			foreach (Tuple<Collider, Collider> gone in _touching.Where (p => !now.Contains (p) && (p.Item1.isTrigger || p.Item2.isTrigger))) {
-				if (p (gone.Item1))
+				if (Active (gone.Item1))
 					Engine.Send (gone.Item1.gameObject, "OnTriggerExit", gone.Item2);
-				if (p (gone.Item2))
+				if (Active (gone.Item2))
 					Engine.Send (gone.Item2.gameObject, "OnTriggerExit", gone.Item1);
 			}
 			_touching = now;
 		}
 
-		static bool p (Collider c) { return c && c.gameObject.activeInHierarchy; }
+		static bool Active (Collider c) { return c && c.gameObject.activeInHierarchy; }
 	}
 
 	public class Camera : Behaviour
 	{
+		internal const float NearClipPlane = 0.3f, FarClipPlane = 1000;
 		public float fieldOfView = 60;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000;
 
 		public static Camera main { get { return Engine.Live ().Where (g => g.tag == "MainCamera").Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c != null && c.enabled); } }
 
@@ -212,8 +211,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isVisible { get { return _visible; } }
-
 		internal static void UpdateVisibility ()
 		{
 			Camera camera = Camera.main;
@@ -221,7 +218,7 @@ namespace UnityEngine
 				bool visible = false;
 				if (camera != null && r.enabled && r.gameObject.activeInHierarchy) {
 					Vector3 v = camera.WorldToViewportPoint (r.transform.position);
-					visible = v.z >= camera.nearClipPlane && v.z <= camera.farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+					visible = v.z >= Camera.NearClipPlane && v.z <= Camera.FarClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 				}
 				if (visible != r._visible) {
 					r._visible = visible;

@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape, Return, Space
+		None, Escape
 	}
 
 	public static class Input

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 		public override string ToString () { return "Image " + (sprite ? sprite.name : "none"); }
 	}
 

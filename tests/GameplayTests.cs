@@ -253,7 +253,7 @@ public class GameplayTests
 			string[] aims = Enumerable.Range (0, 20).Select (i => {
 				g.Run ("frames 30");
 				Vector3 r = g.Get ("Gun Unit Muzzle", "rotation"), forward = Quaternion.Euler (r.x, r.y, r.z) * Vector3.forward;
-				Vector3 aim = muzzle + forward * Vector3.Dot (spot - muzzle, forward) - spot;
+				Vector3 aim = muzzle + forward * ((spot.x - muzzle.x) * forward.x + (spot.y - muzzle.y) * forward.y + (spot.z - muzzle.z) * forward.z) - spot;
 				return Mathf.Round (aim.x / 4) + " " + Mathf.Round (aim.y / 4);
 			}).Distinct ().ToArray ();
 			Assert.InRange (aims.Length, 1, 3);
