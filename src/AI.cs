@@ -456,8 +456,8 @@ public class LocalEnemyAI : MonoBehaviour
 
 	private void localAlertStatus(bool _localStatus, bool _neighbourOnFire)
 	{
-		// if enemy is unactivated only then it will become
-		if (!_localAlertStatus)
+		// if enemy is alive and unactivated only then it will become
+		if (!_localAlertStatus && !_death)
 		{
 			_localAlertStatus = _localStatus;
 

@@ -54,7 +54,8 @@ public class CentralMind : MonoBehaviour
     Transform _playerHitSpot;
 
     /// <summary>
-    /// This is static, so every CentralMind shares it; it is true while the repeating alert runs.
+    /// This is static, so every CentralMind shares it; it is true while the repeating alert runs,
+    /// and each level's Awake clears it.
     /// </summary>
     public static bool _globalEnemyDetection = false;
 
@@ -74,6 +75,7 @@ public class CentralMind : MonoBehaviour
     {
         // Enemies are read once here, so children activated later are never tracked.
         getEnemies();
+        _globalEnemyDetection = false;
         _targetMissingSpots = GameObject.FindGameObjectsWithTag("Shooting Spot");
 
         _playerHitSpot = GameObject.FindGameObjectWithTag("Player Hit Spot").transform;
@@ -137,14 +139,15 @@ public class CentralMind : MonoBehaviour
         {
             if (transform.GetChild(i).gameObject.activeSelf)
             {
-                // A child with no LocalEnemyAI of its own uses the one on its first child.
+                // A child with no LocalEnemyAI of its own is filed under its first child, which
+                // carries it and reports with its own object.
                 if (transform.GetChild(i).GetComponent<LocalEnemyAI>())
                 {
                     _availableEnemyUnits.Add(transform.GetChild(i).gameObject, transform.GetChild(i).GetComponent<LocalEnemyAI>());
                 }
                 else
                 {
-                    _availableEnemyUnits.Add(transform.GetChild(i).gameObject, transform.GetChild(i).GetChild(0).GetComponent<LocalEnemyAI>());
+                    _availableEnemyUnits.Add(transform.GetChild(i).GetChild(0).gameObject, transform.GetChild(i).GetChild(0).GetComponent<LocalEnemyAI>());
                 }
                    
             }

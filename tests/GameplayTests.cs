@@ -294,6 +294,42 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void AUnitKilledByItsFirstHitStartsNoAttack ()
+	{
+		using (Game g = Play ("Level=1", "Active Helicopter=1", "1=0")) {
+			g.Run ("frames 2", "click \"Fire Missile\"", "frames 40");
+			g.Shows ("Gun Unit Health", "scale (0, 1, 1)");
+			g.Run ("frames 150");
+			g.Shows ("Gun Unit Gun", "emitted 0");
+		}
+	}
+
+	[Fact]
+	public void EveryGameStartsWithNoAlertRunning ()
+	{
+		using (Game g = Play ("Level=4", "Unlocked Levels=5")) {
+			for (int game = 0; game < 2; game++) {
+				g.Run ("axis Vertical 1", "frames 120", "axis Vertical 0", "frames 100");
+				g.Shows ("Patrol Unit", "splineMove paused");
+				g.Shows ("Patrol Unit Gun", "emitted 2");
+				g.Run ("click Pause", "click \"Main Menu\"", "click Continue", "click Play", "click Battle", "click \"Level 4\"", "click Start");
+			}
+		}
+	}
+
+	[Fact]
+	public void APatrolUnitAloneKeepsTheAlertRunning ()
+	{
+		using (Game g = Play ()) {
+			g.Run ("axis Horizontal 1", "frames 96", "axis Horizontal 0", "axis Vertical 1", "frames 165", "axis Vertical 0", "frames 390");
+			g.Run ("axis Horizontal -1", "frames 20", "axis Horizontal 0", "frames 60");
+			g.Shows ("Gun Unit Gun", "emitted 0");
+			g.Run ("axis Vertical -1", "frames 15", "axis Vertical 0", "frames 60");
+			Assert.True (g.Value ("Gun Unit Gun", "emitted") >= 1);
+		}
+	}
+
+	[Fact]
 	public void EnemiesTakeTheChosenHelicoptersDamageAndDie ()
 	{
 		using (Game g = Play ("Level=1", "Active Helicopter=1", "1=0")) {
