@@ -26,7 +26,7 @@ public static class GameplayScene
 		GameObject heli = Obj ("Helicopter", container, tag: "Helicopter");
 		heli.layer = 9;
 		Add<BoxCollider> (heli, "size", new Vector3 (3, 3, 3));
-		Add<AudioSource> (heli, "clip", new AudioClip ("Engine"), "loop", true, "pitch", 0.8f);
+		Add<AudioSource> (heli, "clip", new AudioClip ("Engine"), "loop", true, "pitch", 0.8f, "playOnAwake", true);
 		Add<Controller> (heli, "_minCameraYRoation", -60f, "_maxCameraYRoation", 60f, "_mainCameraRotationSmoothing", 5f, "_xInputSpeed", 2f,
 			"_minMovementSpeed", 0f, "_maxMovementSpeed", 20f, "_movementSmoothingIncrease", 1f, "_movementSmoothingDecrease", 2f,
 			"_audioMinPitch", 0.8f, "_audioMaxPitch", 1.2f, "_pitchSmoothing", 2f);
@@ -41,7 +41,7 @@ public static class GameplayScene
 			GameObject turret = Obj ("Small Missile " + i, heli, new Vector3 (i == 1 ? -1.5f : 1.5f, -1, 0), "Small Missile");
 			turret.AddComponent<ParticleSystem> ();
 			Obj ("Small Missile Smoke " + i, turret).AddComponent<ParticleSystem> ();
-			Impacts (turret);
+			Impacts (turret, turret.name);
 		}
 		GameObject[] models = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
@@ -94,7 +94,7 @@ public static class GameplayScene
 			"_availableMissileUIText", Text ("Missile Count", canvas), "_bigMissileButton", bigMissile);
 
 		Add<PlayerHealth> (heli, "_playerMaxHealth", new[] { 100f, 150f, 200f }, "_enemyArmsNames", new[] { "Enemy Bullet", "Enemy Missile" },
-			"_explosionSound", new AudioClip ("Player Explosion"), "_explosionParticle", Prefab (Particles ("Player Explosion")), "_demageSprite", overlay,
+			"_explosionSound", new AudioClip ("Player Explosion"), "_explosionParticle", Prefab (Particles ("Player Explosion", playOnAwake: true)), "_demageSprite", overlay,
 			"_demageDecreaseSmoothing", 2f, "_bulletAlphaIncrease", 0.2f, "_missileAlphaIncrease", 0.6f, "_bulletDemage", new[] { 10f, 15f, 20f },
 			"_smallMissileDemage", new[] { 30f, 40f, 50f }, "_missileDemage", new[] { 60f, 80f, 100f });
 		Add<PlayerBounds> (Obj ("Player Bounds"), "_player", heli.transform, "_localMinClamping", Enumerable.Repeat (new Vector3 (-150, 3, -50), Levels).ToArray (),
@@ -118,10 +118,10 @@ public static class GameplayScene
 		return g;
 	}
 
-	static GameObject Particles (string name, GameObject parent = null, Vector3 position = default(Vector3))
+	static GameObject Particles (string name, GameObject parent = null, Vector3 position = default(Vector3), bool playOnAwake = false)
 	{
 		GameObject g = Obj (name, parent, position);
-		g.AddComponent<ParticleSystem> ();
+		g.AddComponent<ParticleSystem> ().playOnAwake = playOnAwake;
 		return g;
 	}
 
@@ -130,14 +130,14 @@ public static class GameplayScene
 		GameObject muzzle = Particles (name, parent, position);
 		muzzle.tag = "Gun Muzzle";
 		muzzle.SetActive (active);
-		Impacts (Particles ("Bullet", muzzle)).tag = "Bullet";
+		Impacts (Particles ("Bullet", muzzle), name).tag = "Bullet";
 		return muzzle;
 	}
 
-	static GameObject Impacts (GameObject projectile)
+	static GameObject Impacts (GameObject projectile, string name)
 	{
-		Add<ParticleCollisionHandler> (projectile, "_waterSplash", Particles ("Water Splash", projectile).GetComponent<ParticleSystem> (),
-			"_groundSparks", Particles ("Ground Sparks", projectile).GetComponent<ParticleSystem> (), "_groundExplosionSound", new AudioClip ("Ground Explosion"));
+		Add<ParticleCollisionHandler> (projectile, "_waterSplash", Particles (name + " Water Splash", projectile).GetComponent<ParticleSystem> (),
+			"_groundSparks", Particles (name + " Ground Sparks", projectile).GetComponent<ParticleSystem> (), "_groundExplosionSound", new AudioClip ("Ground Explosion"));
 		return projectile;
 	}
 
@@ -158,8 +158,7 @@ public static class GameplayScene
 		GameObject mind = Obj ("AI Mind", root, tag: "AI Mind");
 		Add<CentralMind> (mind, "_bulletDemageAmmount", 5f, "_missileDemangeAmmount", 20f, "_totalEnemyUnitytoKill", 6f, "_aiAwakeningRate", 1f, "_aiRepeatingRate", 2f);
 		float health = 20 + 5 * level;
-		LocalEnemyAI gun = Unit ("Gun Unit", mind, new Vector3 (0, 1, 70), health, LocalEnemyAI.Enemy_Waponary.Gun);
-		Add<CollisionMessages> (gun.transform.GetChild (1).GetChild (1).gameObject, "_enemyAI", gun);
+		Unit ("Gun Unit", mind, new Vector3 (0, 1, 70), health, LocalEnemyAI.Enemy_Waponary.Gun);
 		Unit ("Missile Unit", mind, new Vector3 (-12, 1, 75), health, LocalEnemyAI.Enemy_Waponary.Missile);
 		GameObject patrol = Obj ("Patrol", mind);
 		LocalEnemyAI moving = Unit ("Patrol Unit", patrol, new Vector3 (25, 1, 80), health, LocalEnemyAI.Enemy_Waponary.Gun, "_enemyPositioning", LocalEnemyAI.Enemy_Position.Moving,
@@ -196,6 +195,8 @@ public static class GameplayScene
 		Obj (name + " Muzzle Tip", muzzle, new Vector3 (0, 0, 0.5f));
 		GameObject gun = Particles (name + " Gun", muzzle);
 		gun.tag = "Enemy Bullet";
+		if (weapon == LocalEnemyAI.Enemy_Waponary.Gun)
+			Add<CollisionMessages> (gun, "_enemyAI", ai);
 		GameObject bar = Obj (name + " Health Bar", unit, new Vector3 (0, 3, 0), ui: true);
 		GameObject fill = Obj (name + " Health", bar, ui: true);
 		GameObject explosion = Particles (name + " Explosion", unit);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -22,6 +23,8 @@ public class Host
 		Screen.height = 720;
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Time.timeScale = 1;
+		AudioListener.volume = 1;
+		AudioMixerSnapshot.current = null;
 		Input.acceleration = new Vector3 (0, 0, -1);
 		foreach (string axis in new[] { "Horizontal", "Vertical", "Tilt Horizontal" })
 			CrossPlatformInputManager.SetAxis (axis, 0);
@@ -149,8 +152,8 @@ public class Host
 			break;
 		case "show":
 			if (a.Length == 0) {
-				Console.WriteLine ("scene {0}: time scale {1}, volume {2}, screen {3}", Engine.sceneName, Time.timeScale, AudioListener.volume,
-					Screen.sleepTimeout == SleepTimeout.NeverSleep ? "never sleeps" : "sleeps");
+				Console.WriteLine ("scene {0}: time scale {1}, volume {2}, screen {3}, snapshot {4}", Engine.sceneName, Time.timeScale, AudioListener.volume,
+					Screen.sleepTimeout == SleepTimeout.NeverSleep ? "never sleeps" : "sleeps", AudioMixerSnapshot.current ? AudioMixerSnapshot.current.name : "none");
 				foreach (GameObject g in Engine.objects.Where (g => g.transform.parent == null && g.activeSelf))
 					Tree (g.transform, 1);
 			} else

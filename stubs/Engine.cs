@@ -289,6 +289,8 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour m in Scripts ().ToList ())
 				Wake (m);
+			foreach (GameObject g in Live ().ToList ())
+				PlayOnAwake (g);
 		}
 
 		/// <summary>Takes an object and its children out of the scene: they are only copied.</summary>
@@ -344,6 +346,17 @@ namespace UnityEngine
 				Enable (m);
 		}
 
+		/// <summary>Plays the particles and sounds that the scene set to play when their object wakes.</summary>
+		static void PlayOnAwake (GameObject g)
+		{
+			foreach (ParticleSystem p in g.GetComponents<ParticleSystem> ())
+				if (p.playOnAwake)
+					p.Play (false);
+			foreach (AudioSource a in g.GetComponents<AudioSource> ())
+				if (a.playOnAwake)
+					a.Play ();
+		}
+
 		static void Enable (MonoBehaviour m)
 		{
 			if (!m._onEnabled && !m._destroyed) {
@@ -371,6 +384,8 @@ namespace UnityEngine
 		{
 			if (_building || g._prefab)
 				return;
+			if (active)
+				PlayOnAwake (g);
 			foreach (MonoBehaviour m in g._components.OfType<MonoBehaviour> ().ToList ()) {
 				if (!active)
 					Disable (m);
@@ -507,9 +522,12 @@ namespace UnityEngine
 			if (place != null)
 				place (root.transform);
 			if (!_building)
-				foreach (Transform t in root.transform.Tree ().ToList ())
+				foreach (Transform t in root.transform.Tree ().ToList ()) {
+					if (t.gameObject.activeInHierarchy)
+						PlayOnAwake (t.gameObject);
 					foreach (MonoBehaviour m in t.gameObject._components.OfType<MonoBehaviour> ().ToList ())
 						Wake (m);
+				}
 			return (T)map [original];
 		}
 

@@ -9,6 +9,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public int maxParticles = 1000;
+		public bool playOnAwake;
 		bool _playing;
 		int _emitted;
 
@@ -58,6 +59,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float pitch = 1;
+		public bool playOnAwake;
 		bool _playing;
 		AudioClip _lastShot;
 		int _shots;

@@ -50,8 +50,8 @@ namespace UnityEngine.Audio
 	{
 		public AudioMixerSnapshot (string name) { this.name = name; }
 
-		/// <summary>The snapshot most recently transitioned to.</summary>
-		public static AudioMixerSnapshot current { get; private set; }
+		/// <summary>The snapshot in force: the one most recently transitioned to, none at the program's start.</summary>
+		public static AudioMixerSnapshot current;
 
 		public void TransitionTo (float timeToReach) { current = this; }
 	}

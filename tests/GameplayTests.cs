@@ -54,11 +54,13 @@ public class GameplayTests
 	{
 		using (Game g = Play ()) {
 			Assert.Contains ("ad: interstitial\nad: video", g.Run ("click Pause"));
+			Assert.Contains ("snapshot Dialog", g.Run ("show"));
 			g.Shows ("Pause Dialog", ": active");
 			float z = g.Get ("Main Rotor 0", "rotation").z;
 			g.Run ("frames 5");
 			Assert.Equal (z, g.Get ("Main Rotor 0", "rotation").z);
 			g.Run ("click Resume", "frames 5");
+			Assert.Contains ("snapshot Gameplay", g.Run ("show"));
 			g.Shows ("Pause Dialog", ": inactive");
 			Assert.NotEqual (z, g.Get ("Main Rotor 0", "rotation").z);
 		}
@@ -152,6 +154,7 @@ public class GameplayTests
 			Vector3 position = g.Get ("Helicopter", "position");
 			Assert.Equal (Math.Tan (60 * Math.PI / 180), position.x / position.z, 1);
 			Assert.InRange (g.Value ("Helicopter", "pitch"), 1.1f, 1.2f);
+			g.Shows ("Helicopter", "AudioSource Engine playing loop");
 			g.Run ("frames 600");
 			Assert.Equal (150, g.Get ("Helicopter", "position").x);
 			g.Run ("axis Vertical 0", "frames 60");
@@ -380,7 +383,7 @@ public class GameplayTests
 			for (int i = 0; i < 19; i++)
 				g.Run ("hit Helicopter \"Gun Unit Gun\"");
 			g.Shows ("Player Health", "scale (0, 1, 1)");
-			g.Shows ("Player Explosion(Clone)", ": active");
+			g.Shows ("Player Explosion(Clone)", ": active", "ParticleSystem playing");
 			g.Shows ("Helicopter", "BoxCollider size (3, 3, 3) disabled", "AudioSource stopped, pitch 1, one-shots 1, last Player Explosion");
 			g.Shows ("Gun Muzzle 1", "inactive");
 			g.Run ("frames 59");
@@ -418,16 +421,19 @@ public class GameplayTests
 	{
 		using (Game g = Play ()) {
 			g.Run ("call Gamemanager OnShooting", "hit Water Bullet");
-			g.Shows ("Water Splash", "max 1000");
-			g.Shows ("Ground Sparks", "max 0");
+			g.Shows ("Gun Muzzle 1 Water Splash", "max 1000");
+			g.Shows ("Gun Muzzle 1 Ground Sparks", "max 0");
 			g.Run ("hit Ground Bullet");
-			g.Shows ("Water Splash", "max 0");
-			g.Shows ("Ground Sparks", "max 1000");
+			g.Shows ("Gun Muzzle 1 Water Splash", "max 0");
+			g.Shows ("Gun Muzzle 1 Ground Sparks", "max 1000");
 			g.Shows ("Bullet", "one-shots 0");
 			g.Run ("click Missile", "hit Ground \"Small Missile 1\"");
 			g.Shows ("Small Missile 1", "last Ground Explosion");
-			g.Run ("hit \"Gun Unit\" Bullet", "frames 35", "hit Helicopter \"Gun Unit Gun\"");
+			g.Run ("hit \"Gun Unit\" Bullet", "hit \"Patrol Unit\" Bullet", "frames 35", "hit Helicopter \"Gun Unit Gun\"");
 			g.Shows ("Gun Unit", "last Bullet Impact");
+			g.Shows ("Patrol Unit", "one-shots 0");
+			g.Run ("hit Helicopter \"Patrol Unit Gun\"");
+			g.Shows ("Patrol Unit", "one-shots 1, last Bullet Impact");
 		}
 	}
 

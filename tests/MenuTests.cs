@@ -53,6 +53,7 @@ public class MenuTests
 	{
 		using (Game g = new Game ("Cash=2500")) {
 			g.Run ("click Continue", "click Play");
+			Assert.Contains ("snapshot Helicopter Selection", g.Run ("show"));
 			g.Shows ("Cash", "\"$2500\"");
 			g.Shows ("Previous Helicopter", "inactive");
 			g.Run ("click \"Next Helicopter\"");
@@ -69,6 +70,7 @@ public class MenuTests
 			g.Shows ("Helicopter 0", ": active");
 			g.Shows ("Locked", "inactive");
 			g.Run ("click \"Helicopter Back\"");
+			Assert.Contains ("snapshot Other Sounds", g.Run ("show"));
 			g.Shows ("Main Panel", ": active");
 			g.Shows ("Helicopter Selection", "inactive");
 		}
