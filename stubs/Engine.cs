@@ -35,8 +35,6 @@ namespace UnityEngine
 		public override bool Equals (object o) { return ReferenceEquals (this, o); }
 		public override int GetHashCode () { return base.GetHashCode (); }
 
-		public static T Instantiate<T> (T original) where T : Object { return Engine.Copy (original, null); }
-
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return Engine.Copy (original, t => {
@@ -106,9 +104,6 @@ namespace UnityEngine
 		public T GetComponent<T> () { return _components.OfType<T> ().FirstOrDefault (); }
 		public T[] GetComponents<T> () { return _components.OfType<T> ().ToArray (); }
 
-		public void SendMessage (string method, object value) { Engine.Send (this, method, value); }
-		public void SendMessage (string method) { Engine.Send (this, method); }
-
 		public void BroadcastMessage (string method, object value)
 		{
 			foreach (Transform t in transform.Tree ().Where (t => t.gameObject.activeInHierarchy))
@@ -118,14 +113,13 @@ namespace UnityEngine
 		public static GameObject Find (string name) { return Engine.Live ().FirstOrDefault (g => g.name == name); }
 		public static GameObject FindGameObjectWithTag (string tag) { return Engine.Live ().FirstOrDefault (g => g.tag == tag); }
 		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.Live ().Where (g => g.tag == tag).ToArray (); }
-		public override string ToString () { return name; }
 	}
 
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 		public void BroadcastMessage (string method, object value) { gameObject.BroadcastMessage (method, value); }
 
@@ -214,10 +208,9 @@ namespace UnityEngine
 			set { _localRotation = _parent == null ? value : Quaternion.Inverse (_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value.x, value.y, value.z); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
 		public void Rotate (Vector3 axis, float angle) { _localRotation = _localRotation * Quaternion.AngleAxis (angle, axis); }
 		public void LookAt (Vector3 point) { LookAt (point, Vector3.up); }

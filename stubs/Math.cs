@@ -17,8 +17,6 @@ namespace UnityEngine
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
 		public static Vector2 operator * (float d, Vector2 a) { return a * d; }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override string ToString () { return string.Format ("({0:0.##;-0.##;0}, {1:0.##;-0.##;0})", x, y); }
 	}
 
 	public struct Vector3
@@ -38,7 +36,6 @@ namespace UnityEngine
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3 (Math.Min (a.x, b.x), Math.Min (a.y, b.y), Math.Min (a.z, b.z)); }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
@@ -158,8 +155,6 @@ namespace UnityEngine
 			Vector3 t = 2 * Vector3.Cross (u, v);
 			return v + q.w * t + Vector3.Cross (u, t);
 		}
-
-		public override string ToString () { return eulerAngles.ToString (); }
 	}
 
 	public static class Mathf
@@ -194,6 +189,5 @@ namespace UnityEngine
 	{
 		static System.Random _random = new System.Random ();
 		public static int Range (int min, int max) { return max <= min ? min : _random.Next (min, max); }
-		public static float Range (float min, float max) { return min + (float)_random.NextDouble () * (max - min); }
 	}
 }

@@ -90,7 +90,7 @@ namespace SWS
 
 		public void Pause (float seconds) { _pausedUntil = Time.time + seconds; }
 		public void Resume () { _pausedUntil = 0; }
-		public bool paused { get { return Time.time < _pausedUntil; } }
+		bool paused { get { return Time.time < _pausedUntil; } }
 		public override string ToString () { return "splineMove " + (paused ? "paused" : "moving") + " to waypoint " + _next; }
 	}
 }

@@ -21,12 +21,11 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal override bool Box (out Vector3 min, out Vector3 max)
 		{
-			Vector3 c = transform.position + center;
+			Vector3 c = transform.position;
 			min = c - size / 2;
 			max = c + size / 2;
 			return true;
@@ -45,7 +44,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public struct ContactPoint
@@ -90,7 +88,7 @@ namespace UnityEngine
 				float t;
 				if (Enter (ray, min, max, out t) && t <= maxDistance && t < best) {
 					best = t;
-					hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t };
+					hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * t };
 				}
 			}
 			return hitInfo.collider != null;
@@ -196,7 +194,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial = new Material ();
 		bool _instanced, _visible;
 
@@ -216,7 +213,7 @@ namespace UnityEngine
 			Camera camera = Camera.main;
 			foreach (Renderer r in Engine.objects.SelectMany (g => g.GetComponents<Renderer> ()).ToList ()) {
 				bool visible = false;
-				if (camera != null && r.enabled && r.gameObject.activeInHierarchy) {
+				if (camera != null && r.gameObject.activeInHierarchy) {
 					Vector3 v = camera.WorldToViewportPoint (r.transform.position);
 					visible = v.z >= Camera.NearClipPlane && v.z <= Camera.FarClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 				}

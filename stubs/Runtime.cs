@@ -50,12 +50,6 @@ namespace UnityEngine
 			Save ();
 		}
 
-		public static void DeleteAll ()
-		{
-			_values.Clear ();
-			Save ();
-		}
-
 		public static string Text () { return string.Concat (_values.Select (p => p.Key + "=" + p.Value + "\n")); }
 
 		static void Save ()
@@ -67,7 +61,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape
+		Escape
 	}
 
 	public static class Input

@@ -25,13 +25,13 @@ public class Game : IDisposable
 		Restart ();
 	}
 
-	/// <summary>Starts the program again on the same prefs file.</summary>
+	/// <summary>Starts the program again on the same prefs file; the scripts' statics are cleared once the old scene is gone.</summary>
 	public void Restart ()
 	{
+		_host = new Host (_prefs);
 		foreach (FieldInfo f in typeof(Gamemanager).Assembly.GetTypes ().SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
 			if (!f.IsLiteral && !f.IsInitOnly)
 				f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-		_host = new Host (_prefs);
 	}
 
 	/// <summary>Runs the commands and returns what they printed.</summary>

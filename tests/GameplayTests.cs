@@ -23,6 +23,14 @@ public class GameplayTests
 				g.Run ("hit \"" + enemy + "\" Bullet");
 	}
 
+	static void ShootDown (Game g)
+	{
+		g.Run ("call Gamemanager OnShooting", "hit \"Gun Unit\" Bullet", "frames 35");
+		for (int i = 0; i < 20; i++)
+			g.Run ("hit Helicopter \"Gun Unit Gun\"");
+		g.Run ("frames 61");
+	}
+
 	static float Yaw (Vector3 rotation) { return Angle (rotation.y); }
 
 	static float Angle (float degrees) { return degrees > 180 ? degrees - 360 : degrees; }
@@ -105,9 +113,12 @@ public class GameplayTests
 			g.Shows ("Main Panel", ": inactive");
 		}
 		using (Game g = Play ()) {
-			g.Run ("call Gamemanager GameCondition 1", "click Restart");
+			ShootDown (g);
+			g.Run ("click Restart");
 			g.Shows ("Objective", ": active");
-			g.Run ("call Gamemanager GameCondition 1", "click \"Main Menu\"");
+			g.Run ("click Start");
+			ShootDown (g);
+			g.Run ("click \"Main Menu\"");
 			Assert.Contains ("scene Splash", g.Run ("show"));
 		}
 	}
@@ -253,13 +264,13 @@ public class GameplayTests
 			Assert.InRange (distance, 30, 60);
 			g.Run ("call Gamemanager OnShooting", "hit \"Gun Unit\" Bullet", "frames 35");
 			Vector3 spot = g.Get ("Helicopter", "position"), muzzle = g.Get ("Gun Unit Muzzle", "position");
-			string[] aims = Enumerable.Range (0, 20).Select (i => {
+			string[] aims = Enumerable.Range (0, 30).Select (i => {
 				g.Run ("frames 30");
 				Vector3 r = g.Get ("Gun Unit Muzzle", "rotation"), forward = Quaternion.Euler (r.x, r.y, r.z) * Vector3.forward;
 				Vector3 aim = muzzle + forward * ((spot.x - muzzle.x) * forward.x + (spot.y - muzzle.y) * forward.y + (spot.z - muzzle.z) * forward.z) - spot;
 				return Mathf.Round (aim.x / 4) + " " + Mathf.Round (aim.y / 4);
 			}).Distinct ().ToArray ();
-			Assert.InRange (aims.Length, 1, 3);
+			Assert.InRange (aims.Length, 2, 3);
 		}
 		using (Game g = Play ()) {
 			g.Run ("axis Vertical 1", "frames 100", "axis Vertical 0", "frames 150");
@@ -293,6 +304,8 @@ public class GameplayTests
 			g.Shows ("Patrol Unit Gun", "emitted");
 			Assert.True (g.Value ("Patrol Unit Gun", "emitted") >= 1);
 			g.Shows ("Enemy Missile(Clone)", "Enemy Missile(Clone): active");
+			g.Run ("frames 70");
+			Assert.InRange (g.Get ("Player Health", "scale").x, 0, 0.8f);
 		}
 	}
 
@@ -390,15 +403,6 @@ public class GameplayTests
 			g.Shows ("Lose Dialog", ": inactive");
 			g.Run ("frames 2");
 			g.Shows ("Lose Dialog", ": active");
-		}
-	}
-
-	[Fact]
-	public void EnemyMissilesHurtThePlayer ()
-	{
-		using (Game g = Play ()) {
-			g.Run ("axis Vertical 1", "frames 120", "axis Vertical 0", "frames 150");
-			Assert.InRange (g.Get ("Player Health", "scale").x, 0, 0.8f);
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -22,7 +23,7 @@ public class MenuTests
 			g.Shows ("Cash", "Text \"$3000\"");
 			g.Shows ("Level 3", "  Button\n");
 			g.Shows ("Level 4", "Button not interactable");
-			g.Shows ("Main Panel", "active");
+			g.Shows ("Main Panel", ": active");
 			Assert.Contains ("0=0", g.Run ("prefs"));
 			g.Run ("click Play");
 			g.Shows ("Helicopter 0", ": active");
@@ -197,12 +198,15 @@ public class MenuTests
 	{
 		using (Game g = new Game ()) {
 			g.Run ("click Continue");
-			for (int i = 0; i < 5; i++) {
+			HashSet<string> seen = new HashSet<string> ();
+			for (int i = 0; i < 20; i++) {
 				string name = Regex.Match (g.Run ("show \"Promoted Name\""), "Text \"(\\w+) Game\"").Groups [1].Value;
+				seen.Add (name);
 				g.Shows ("Promoted Icon", "Image " + name + " Icon");
 				Assert.Contains ("example." + name.ToLower (), g.Run ("click Download"));
 				g.Run ("click Play", "click \"Helicopter Back\"");
 			}
+			Assert.True (seen.Count > 1);
 		}
 	}
 
