@@ -144,7 +144,7 @@ public class IndependentEnemyUnity : MonoBehaviour
 	#region Local_Functions
 	private void healthManager(float _decrementedHealth)
 	{
-		if (_decrementedHealth >= 0)
+		if (_decrementedHealth > 0)
 		{
 			_healthBar.localScale = new Vector3(_decrementedHealth / _maxHealth, 1, 1);
 		}
@@ -629,7 +629,7 @@ public class LocalEnemyAI : MonoBehaviour
 	}
 	private void healthManager(float _decrementedHealth)
 	{
-		if (_decrementedHealth >= 0)
+		if (_decrementedHealth > 0)
 		{
 			_healthBar.localScale = new Vector3(_decrementedHealth / _maxHealth, 1, 1);
 		}

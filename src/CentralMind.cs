@@ -212,7 +212,7 @@ public class CentralMind : MonoBehaviour
         // spots the array has 5 entries, 0 to 3 being spots and 4 the hit spot.
         _weakShootingSpots = new Transform[_targetMissingSpots.Length + 1];
 
-        _mediumShootingSpots = new Transform[_targetMissingSpots.Length - 2 + 1];
+        _mediumShootingSpots = new Transform[3];
 
         int _localCheckSpot = 0;
 

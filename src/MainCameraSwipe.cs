@@ -61,9 +61,10 @@ public class MainCameraSwipe : MonoBehaviour, IDragHandler,IBeginDragHandler,IEn
 
 	public void OnDrag (PointerEventData _localData)
 	{
-		// Scaled by deltaTime, so drag speed depends on frame rate as well as finger movement.
-		_x += _localData.delta.x * Time.deltaTime * _draggedRotationSpeed;
-		_y += _localData.delta.y * Time.deltaTime * _draggedRotationSpeed;
+		// The delta is the finger's movement since the last drag event, so the turn follows the
+		// finger alone, whatever the frame rate.
+		_x += _localData.delta.x * _draggedRotationSpeed;
+		_y += _localData.delta.y * _draggedRotationSpeed;
 
 		_x = clampRotation (_x, _minYRotation, _maxYRoation);
 		_y = clampRotation (_y, _minXRotation, _maxXRotation);

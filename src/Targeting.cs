@@ -187,9 +187,9 @@ public class Targeting : MonoBehaviour {
                 if (missileTargetFilter(allTargetObjects.Value)) {
                     if (!_missleFilter.ContainsKey(allTargetObjects.Key)) {
                         _missleFilter.Add(allTargetObjects.Key, allTargetObjects.Value);
-                    } else {
-                        _missleFilter.Remove(allTargetObjects.Key);
                     }
+                } else {
+                    _missleFilter.Remove(allTargetObjects.Key);
                 }
             }
         }

@@ -103,10 +103,9 @@ public class helicoptor : MonoBehaviour
 	#region Local_Functions
 	private void healthManager(float _decrementedHealth)
 	{
-		if (_decrementedHealth >= 0)
+		if (_decrementedHealth > 0)
 		{
 			// Bar width is the remaining fraction, e.g. 30 of 120 health gives a scale of 0.25.
-			// Health of exactly zero still counts as alive.
 			_healthBar.localScale = new Vector3(_decrementedHealth / _maxHealth, 1, 1);
 		}
 

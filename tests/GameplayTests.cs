@@ -214,6 +214,14 @@ public class GameplayTests
 			g.Shows ("Missile Count", "\"3\"");
 			g.Shows ("Player Missile(Clone)", ": active");
 		}
+		using (Game g = Play ("Level=1", "Active Helicopter=1", "1=0")) {
+			// Turned left and backing off, the locked Gun Unit leaves missile range; the Patrol Unit then comes into it.
+			g.Run ("frames 2", "tilt 0 -0.5 -0.866", "axis \"Tilt Horizontal\" -1", "frames 100", "tilt 0 0 -1", "axis \"Tilt Horizontal\" 0");
+			g.Run ("axis Vertical -1", "frames 110", "axis Vertical 0", "frames 30", "click \"Fire Missile\"");
+			g.Shows ("Missile Count", "\"4\"");
+			g.Run ("frames 210", "click \"Fire Missile\"");
+			g.Shows ("Missile Count", "\"3\"");
+		}
 		using (Game g = Play ()) {
 			g.Shows ("Fire Missile", ": inactive");
 			g.Shows ("Missile Count", "\"0\"");
