@@ -144,8 +144,8 @@ public class ControlManager : MonoBehaviour
 		if (_localStatus) {
 			
 			// Clearing first drops leftover particles so each burst starts fresh.
-			foreach (ParticleSystem _smoke in _guns) {
-				_smoke.Clear (true);
+			foreach (ParticleSystem _gun in _guns) {
+				_gun.Clear (true);
 			}
 
 			foreach (ParticleSystem _gun in _guns) {
