@@ -77,7 +77,7 @@ public class MainMenuManager : MonoBehaviour
     /// <summary>
     /// Open or closed state of the upgrade panel, flipped by pressUpgradeBtn.
     /// </summary>
-    bool a;
+    bool _upgradePanelOpen;
     public GameObject notEnoughCoins;
     public GameObject UpgradePanal, upgradedImg1, upgradedImg2, UpgradeBtn;
     /// <summary>
@@ -96,7 +96,7 @@ public class MainMenuManager : MonoBehaviour
     /// <summary>
     /// Upgrade tier (1 or 2) waiting for confirmation in the are-you-sure panel.
     /// </summary>
-    int pressCount;
+    int _pendingUpgradeTier;
 
     private void Start()
     {
@@ -424,13 +424,13 @@ public class MainMenuManager : MonoBehaviour
         _quitGame.SetActive(false);
     }
 
-    public void UpgradeHeli(int i)
+    public void UpgradeHeli(int _tier)
     {
         // Only helicopter 0 has upgrades; for any other selection the call does nothing.
         if (_localSelectionNumber==0)
         {
             // Tier 1 needs enough Cash, no upgrade yet, and a request for tier 1.
-            if (PlayerPrefs.GetInt("Cash", 0) >= heli1Price[0] && PlayerPrefs.GetInt("upgradeH1", 0) == 0 && i == 1)
+            if (PlayerPrefs.GetInt("Cash", 0) >= heli1Price[0] && PlayerPrefs.GetInt("upgradeH1", 0) == 0 && _tier == 1)
             {
                 PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash", 0) - heli1Price[0]);
                 _currentCashText.text = "$" + PlayerPrefs.GetInt("Cash", 0).ToString();
@@ -440,13 +440,13 @@ public class MainMenuManager : MonoBehaviour
             }
             else
             {
-                if (PlayerPrefs.GetInt("upgradeH1", 0) == 1 && i == 1)
+                if (PlayerPrefs.GetInt("upgradeH1", 0) == 1 && _tier == 1)
                 {
 
                 }
                 else
                 {
-                    if (i == 1)
+                    if (_tier == 1)
                     {
                         // The message appears only while tier 1's badge is off, so it also covers
                         // a failed purchase. It hides after 3 seconds.
@@ -462,7 +462,7 @@ public class MainMenuManager : MonoBehaviour
 
             // upgarde 2nd
 
-            if (PlayerPrefs.GetInt("Cash", 0) >= heli1Price[1] && PlayerPrefs.GetInt("upgradeH1", 0) == 1 && i == 2)
+            if (PlayerPrefs.GetInt("Cash", 0) >= heli1Price[1] && PlayerPrefs.GetInt("upgradeH1", 0) == 1 && _tier == 2)
             {
                 PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash", 0) - heli1Price[1]);
                 _currentCashText.text = "$" + PlayerPrefs.GetInt("Cash", 0).ToString();
@@ -474,13 +474,13 @@ public class MainMenuManager : MonoBehaviour
             {
                 // Tier 2 needs tier 1 already bought. For example, asking for tier 2 at upgradeH1
                 // 0 lands here and shows the not-enough-coins message even when Cash is high.
-                if (PlayerPrefs.GetInt("upgradeH1", 0) == 2 && i == 2)
+                if (PlayerPrefs.GetInt("upgradeH1", 0) == 2 && _tier == 2)
                 {
 
                 }
                 else
                 {
-                    if (i == 2)
+                    if (_tier == 2)
                     {
                         if (!upgradedImg2.activeInHierarchy)
                         {
@@ -502,8 +502,8 @@ public class MainMenuManager : MonoBehaviour
 
     public void pressUpgradeBtn()
     {
-        a = !a;
-        if (a)
+        _upgradePanelOpen = !_upgradePanelOpen;
+        if (_upgradePanelOpen)
         {
             UpgradePanal.SetActive(true);
         }
@@ -527,7 +527,7 @@ public class MainMenuManager : MonoBehaviour
         else
         {
             videoNotAvailable.SetActive(true);
-            Invoke("re", 3);
+            Invoke("hideVideoNotAvailable", 3);
         }
     }
 
@@ -537,7 +537,7 @@ public class MainMenuManager : MonoBehaviour
         oneTime = false;
     }
 
-    void re()
+    void hideVideoNotAvailable()
     {
         videoNotAvailable.SetActive(false);
     }
@@ -568,22 +568,22 @@ public class MainMenuManager : MonoBehaviour
         congrats.SetActive(false);
     }
 
-    public void buyGuns(int j)
+    public void buyGuns(int _tier)
     {
        
-            // Opens the confirmation panel. Values other than 1 or 2 leave the earlier pressCount
+            // Opens the confirmation panel. Values other than 1 or 2 leave the earlier pending tier
             // unchanged.
             rYouSurePanal.SetActive(true);
-        if (j == 1)
-            pressCount = 1;
-        if (j == 2)
-            pressCount = 2;
+        if (_tier == 1)
+            _pendingUpgradeTier = 1;
+        if (_tier == 2)
+            _pendingUpgradeTier = 2;
     }
 
     public void buyGunYes()
     {
         // Applies the tier remembered by buyGuns; UpgradeHeli does its own cash and order checks.
-        UpgradeHeli(pressCount);
+        UpgradeHeli(_pendingUpgradeTier);
         rYouSurePanal.SetActive(false);
     }
 
