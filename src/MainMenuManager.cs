@@ -180,7 +180,7 @@ public class MainMenuManager : MonoBehaviour
     {
         // Sound is stored as 0 or 1, and that same number is used both as the global volume and as
         // the sprite index.
-        AudioListener.volume = (float)PlayerPrefs.GetInt("Sound", 1);
+        AudioListener.volume = PlayerPrefs.GetInt("Sound", 1);
         _soundButton.sprite = _soundSprites[PlayerPrefs.GetInt("Sound", 1)];
     }
 
@@ -306,7 +306,7 @@ public class MainMenuManager : MonoBehaviour
         int _locallevelStart = _localLevelCounter - 5;
         int _localmaxLevelCounter = 20;
 
-        if (_localLevelCounter <= 20)
+        if (_localLevelCounter <= _localmaxLevelCounter)
         {
             for (int i = _locallevelStart; i < _localLevelCounter; i++)
             {
